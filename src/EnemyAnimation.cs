@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class EnemyAnimation : MonoBehaviour
+{
+    Animator animator;
+
+    private void Awake()
+    {
+        animator = GetComponent<Animator>();
+    }
+
+    /// <summary>
+    /// Stops the animator and frees every rigidbody under it, so the enemy falls and can be pushed.
+    /// </summary>
+    public void ActivateRagDoll()
+    {
+        animator.enabled = false;
+        foreach (Rigidbody rb in GetComponentsInChildren<Rigidbody>())
+        {
+            rb.isKinematic = false;
+        }
+    }
+}
