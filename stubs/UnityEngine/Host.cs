@@ -9,10 +9,10 @@ namespace UnityEngine;
 
 public static class Host
 {
-    public static readonly List<GameObject> scene = new List<GameObject>();
+    public static readonly List<GameObject> scene = new();
     internal static double time;
-    internal static readonly List<(Object obj, double at)> destroyAt = new List<(Object, double)>();
-    static List<(MonoBehaviour owner, IEnumerator routine, double wake)> routines = new List<(MonoBehaviour, IEnumerator, double)>();
+    internal static readonly List<(Object obj, double at)> destroyAt = new();
+    static List<(MonoBehaviour owner, IEnumerator routine, double wake)> routines = new();
 
     public static void Run(float seconds)
     {
@@ -25,21 +25,16 @@ public static class Host
     {
         Time.deltaTime = deltaTime;
         time += deltaTime;
-        Each(b =>
-        {
-            if (b.started) return;
-            b.started = true;
-            b.Call("Start");
-        });
-        Each(b => b.Call("Update"));
+        Each("Start");
+        Each("Update");
         var waiting = routines;
-        routines = new List<(MonoBehaviour, IEnumerator, double)>();
+        routines = new();
         foreach (var r in waiting)
         {
             if (r.wake > time + 1e-6) routines.Add(r);
             else if (r.owner && r.owner.gameObject.activeInHierarchy) Resume(r.owner, r.routine);
         }
-        Each(b => b.Call("LateUpdate"));
+        Each("LateUpdate");
         foreach (Rigidbody rb in All<Rigidbody>().Where(rb => !rb.isKinematic && rb.gameObject.activeInHierarchy))
             rb.transform.position = rb.transform.position + rb.velocity * deltaTime;
         foreach (Collider t in Colliders().Where(c => c.isTrigger))
@@ -72,10 +67,15 @@ public static class Host
 
     internal static IEnumerable<Collider> Colliders() => All<Collider>().Where(c => c.enabled && c.gameObject.activeInHierarchy);
 
-    static void Each(Action<MonoBehaviour> call)
+    // Start runs once, before a behaviour's first Update; Update and LateUpdate only after it.
+    static void Each(string method)
     {
         foreach (MonoBehaviour b in All<MonoBehaviour>())
-            if (b && b.enabled && b.gameObject.activeInHierarchy) call(b);
+        {
+            if (!b || !b.enabled || !b.gameObject.activeInHierarchy || (method == "Start" ? b.started : !b.started)) continue;
+            b.started = true;
+            b.Call(method);
+        }
     }
 
     static void Remove(Object obj)

@@ -15,7 +15,7 @@ public class LineRenderer : Component
 
 public class Animator : Behaviour
 {
-    public readonly List<string> triggers = new List<string>();
+    public readonly List<string> triggers = new();
     public void SetTrigger(string name) => triggers.Add(name);
 }
 
@@ -39,8 +39,8 @@ public class WaitForSeconds
 public static class Input
 {
     static bool held, wasHeld;
-    static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-    static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
+    static readonly Dictionary<string, float> axes = new();
+    static readonly HashSet<KeyCode> pressed = new();
 
     public static bool GetMouseButton(int button) => held;
     public static bool GetMouseButtonUp(int button) => wasHeld && !held;

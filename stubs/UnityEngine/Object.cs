@@ -29,7 +29,7 @@ public class Object
 
 public class GameObject : Object
 {
-    internal readonly List<Component> components = new List<Component>();
+    internal readonly List<Component> components = new();
     public string tag = "Untagged";
     public int layer;
     public bool activeSelf { get; private set; } = true;
@@ -106,7 +106,7 @@ public class MonoBehaviour : Behaviour
 public class Transform : Component
 {
     Transform p;
-    internal readonly List<Transform> children = new List<Transform>();
+    internal readonly List<Transform> children = new();
     public Vector3 localPosition;
     public Quaternion localRotation = Quaternion.identity;
 
