@@ -76,9 +76,7 @@ public class EnemyLaserController : MonoBehaviour
             enemyOnSight = false;
             rayHitEnemy = null;
             lr.SetPosition(0, gunTransfrom.position);
-            // This is a world position, not an offset from the gun; forward (0,0,1) gives
-            // (0,0,5000).
-            lr.SetPosition(1, gunTransfrom.forward * 5000);
+            lr.SetPosition(1, gunTransfrom.position + gunTransfrom.forward * 5000);
         }
 
     }

@@ -68,10 +68,9 @@ public class GameManager : MonoBehaviour
     {
         if (currentSubLevelGO.GetComponent<SubLevels>().subLevelFinished)
         {
-            // count is never reset, so LevelCompleted runs on every frame while the sub-level
-            // stays finished.
+            // count makes LevelCompleted run once, on the first frame the sub-level is finished.
             count++;
-            if (count >= 1)
+            if (count == 1)
             {
                 FindObjectOfType<UI>().LevelCompleted();
             }

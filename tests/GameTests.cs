@@ -115,6 +115,9 @@ public class GameTests
     {
         Level level = Play("start");
         GameObject first = Find("Enemy 1"), second = Find("Enemy 2"), barrel = Find("Barrel");
+        // Seeing nothing, a gun away from the origin draws its line along its own forward.
+        Host.Step(1 / 60f);
+        Assert.Equal(7, second.GetComponent<EnemyLaserController>().lr.GetPosition(1).z, 1);
         // Enemy 1 looks at the player, Enemy 2 at Enemy 1; the player looks away.
         first.transform.rotation = Quaternion.Euler(0, 180, 0);
         second.transform.position = new Vector3(5, 0, 10);
@@ -185,5 +188,10 @@ public class GameTests
         Assert.False(level.ui.levelCompletedPanel.activeSelf);
         level.Do("tap");
         Assert.True(level.ui.levelCompletedPanel.activeSelf);
+
+        // LevelCompleted runs once: the panel, once closed, stays closed.
+        level.ui.levelCompletedPanel.SetActive(false);
+        Host.Step(1 / 60f);
+        Assert.False(level.ui.levelCompletedPanel.activeSelf);
     }
 }
