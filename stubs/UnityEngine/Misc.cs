@@ -15,8 +15,7 @@ public class LineRenderer : Component
 
 public class Animator : Behaviour
 {
-    public readonly List<string> triggers = new();
-    public void SetTrigger(string name) => triggers.Add(name);
+    public void SetTrigger(string name) { }
 }
 
 public enum KeyCode { Space }

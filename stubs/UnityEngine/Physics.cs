@@ -102,17 +102,16 @@ public static class Physics
         Host.Colliders().Where(c => c.DistanceTo(position) <= radius).ToArray();
 }
 
-public enum ForceMode { Force, Impulse }
+public enum ForceMode { Impulse }
 
 public class Rigidbody : Component
 {
     public Vector3 velocity;
-    public float mass = 1;
     public bool isKinematic;
 
-    public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+    public void AddForce(Vector3 force, ForceMode mode)
     {
-        if (!isKinematic) velocity = velocity + force / mass * (mode == ForceMode.Impulse ? 1 : Time.deltaTime);
+        if (!isKinematic) velocity = velocity + force;
     }
 
     // Away from the point, lifted by upwardsModifier, and weaker with distance down to none at the radius.
