@@ -69,14 +69,14 @@ public class CharacterController : MonoBehaviour
                 // While running, input is ignored for the rest of the frame.
                 return;
             }
+            // shoot is true only on the frame of the release, so enemy guns fire once a shot.
+            shoot = false;
             if (!isKeyboard)
             {
 
 
                 if (Input.GetMouseButton(0))
                 {
-                    // shoot is cleared every held frame so enemy guns react only to the frame of
-                    // the release.
                     shoot = false;
                     timeLimit -= Time.deltaTime;
 

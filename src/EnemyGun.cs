@@ -28,6 +28,7 @@ public class EnemyGun : MonoBehaviour
             // The line is rebuilt each frame from the muzzle: point 0 is the muzzle and each hit
             // adds a point.
             m_aimLines = 0;
+            elc.enemyOnSight = false;
             m_aimLine.positionCount = 2;
             NewAimLine(new Ray(m_muzzle.transform.position, m_muzzle.transform.forward));
             m_aimLine.SetPosition(0, m_muzzle.transform.position);
@@ -57,7 +58,6 @@ public class EnemyGun : MonoBehaviour
             else if (hit.transform.CompareTag("Enemy")|| hit.transform.CompareTag("Player"))
             {
                 print(hit.transform.tag);
-                // enemyOnSight is set here but never cleared in this class.
                 elc.enemyOnSight =true;
                 elc.rayHitEnemy = hit.collider.gameObject;
 

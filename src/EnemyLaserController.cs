@@ -27,13 +27,12 @@ public class EnemyLaserController : MonoBehaviour
     }
     void Update()
     {
+        explosionOnSight = false;
         if (Physics.Raycast(gunTransfrom.position, gunTransfrom.forward, out hit, Mathf.Infinity))
         {
             lr.SetPosition(0, gunTransfrom.position);
             lr.SetPosition(1, hit.point);
 
-            // enemyOnSight stays true on later frames until an explosive is hit or the ray hits
-            // nothing.
             if (hit.collider.tag == "Enemy" || hit.collider.tag == "Player")
             {
                 print(hit.collider.tag + "::" + this.name);
@@ -58,7 +57,7 @@ public class EnemyLaserController : MonoBehaviour
                 return;
             }
 
-            if (hit.collider != null && reflectOnSight == false && enemyOnSight == false && reflectOnSight == false)
+            if (hit.collider != null && hit.collider.tag != "Enemy" && hit.collider.tag != "Player" && !hit.collider.CompareTag("Reflect"))
             {
                 enemyOnSight = false;
                 rayHitEnemy = null;

@@ -129,16 +129,22 @@ public class GameTests
         Assert.True(Ragdolled(level.gm.player));
         Assert.False(Ragdolled(second));
 
-        // Holding the mouse clears the shot; Enemy 2, turned to a barrel, sets it off on the release.
-        Input.SetMouseButton(true);
-        Host.Run(0.2f);
+        // Enemy 2, turned to a barrel, sets it off on the next release, not before.
         barrel.transform.parent = null;
         barrel.transform.position = new Vector3(5, 0, 15);
         second.transform.rotation = Quaternion.identity;
-        Host.Step(1 / 60f);
-        Input.SetMouseButton(false);
         Host.Run(0.25f);
+        Assert.DoesNotContain(Host.scene, g => g.name == "Explosion(Clone)");
+        level.Do("tap");
         Assert.Contains(Host.scene, g => g.name == "Explosion(Clone)");
+
+        // Turned off the barrel onto Enemy 1, then onto a wall, it shoots no barrel, then nothing.
+        second.transform.rotation = Quaternion.Euler(0, -90, 0);
+        level.Do("tap");
+        new GameObject("Wall").AddComponent<BoxCollider>().transform.position = new Vector3(8, 0, 10);
+        second.transform.rotation = Quaternion.Euler(0, 90, 0);
+        Tap();
+        Assert.False(second.GetComponent<EnemyLaserController>().muzzelFlashEffect.activeSelf);
     }
 
     [Fact]
@@ -158,6 +164,7 @@ public class GameTests
         Host.Step(1 / 60f);
         Assert.Equal(3, line.positionCount);
         Assert.Equal(20, Vector3.Distance(line.GetPosition(1), line.GetPosition(2)), 1);
+        Assert.False(Find("Enemy 6").GetComponent<EnemyLaserController>().enemyOnSight);
     }
 
     [Fact]
