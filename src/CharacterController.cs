@@ -98,6 +98,7 @@ public class CharacterController : MonoBehaviour
                     if (timeLimit > 0)
                     {
                         shoot = true;
+                        timeLimit = availTimeforShooting;
                         if (lasercontroller.enemyOnSight)
                         {
                             timeLimit = availTimeforShooting;

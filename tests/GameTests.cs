@@ -59,6 +59,7 @@ public class GameTests
         level.Do("tap");
         Assert.False(Ragdolled(Find("Enemy 2")));
         Assert.Single(SubLevel(level, 0).enemies);
+        Assert.Equal(level.cc.availTimeforShooting, level.cc.timeLimit);
     }
 
     [Fact]
