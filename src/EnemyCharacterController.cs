@@ -56,17 +56,16 @@ public class EnemyCharacterController : MonoBehaviour
                 dir = new Vector3(0, Input.GetAxis("Mouse X"), 0);
             }
 
-            // Enemy guns turn with the same input as the player only while the mouse is held, so
+            // Enemy guns turn with the same input as the player only while the player turns, so
             // they aim together.
-            if (Input.GetMouseButton(0))
+            if (!playerScript.moveToCPoint && (isKeyboard || Input.GetMouseButton(0) && playerScript.timeLimit <= 0))
             {
 
                 myTransfrom.Rotate(dir * Time.deltaTime * rotationSpeed);
             }
 
 
-            // Fires on the player's release frame; shoot stays true until something clears it, and
-            // an enemy sight alone does not clear it.
+            // Fires on the player's release frame.
             if (Input.GetKeyDown(KeyCode.Space) || playerScript.shoot)
             {
                 if (elc)

@@ -74,6 +74,7 @@ public class GameTests
         Input.SetAxis("Mouse X", 1);
         Tap();
         Assert.Equal(45, Heading(level.cc.transform), 1);
+        Assert.Equal(135, Heading(Find("Enemy 1").transform), 1);
     }
 
     [Fact]
@@ -81,6 +82,7 @@ public class GameTests
     {
         Level level = Play("start", "keys", "turn 1");
         Assert.Equal(45, Heading(level.cc.transform), 1);
+        Assert.Equal(135, Heading(Find("Enemy 1").transform), 1);
         level.Do("space");
         Assert.True(Ragdolled(Find("Enemy 2")));
         Assert.False(Ragdolled(Find("Enemy 1")));
