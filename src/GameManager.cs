@@ -32,6 +32,7 @@ public class GameManager : MonoBehaviour
     {
         // subLevels must hold an entry at currentSubLevel.
         currentSubLevelGO = subLevels[currentSubLevel]; //Set the first sublevel to current.
+        lastSubLevel = currentSubLevel == subLevels.Count - 1;
     }
 
     // Update is called once per frame

@@ -203,5 +203,11 @@ public class GameTests
         level.ui.levelCompletedPanel.SetActive(false);
         Host.Step(1 / 60f);
         Assert.False(level.ui.levelCompletedPanel.activeSelf);
+
+        // A level of one sub-level is completed when it is cleared.
+        level = new Level();
+        level.gm.subLevels.RemoveRange(1, 2);
+        foreach (string command in new[] { "start", "tap", "aim 1", "tap" }) level.Do(command);
+        Assert.True(level.ui.levelCompletedPanel.activeSelf);
     }
 }
