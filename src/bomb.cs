@@ -46,7 +46,7 @@ public class bomb : MonoBehaviour
                 rb.AddExplosionForce(force, transform.position, radius, upforce, ForceMode.Impulse);
             }
         }
-        GameObject g = Instantiate(explosionEffect, transform.position,Quaternion.Euler(-90f,0f,0f)) as GameObject;
+        GameObject g = Instantiate(explosionEffect, transform.position,Quaternion.Euler(-90f,0f,0f));
         Destroy(g, 1);
 
     }
